@@ -119,13 +119,21 @@ bool Gesture(string[] words)
             return true;
         case "down":
         case "over":
+            var row = int.Parse(words[1]);
+            var column = int.Parse(words[2]);
             foreach (Transform child in map.transform)
             {
                 var pointed = child.GetComponent<BlockManager>();
-                if (!Shown(child) || pointed.position[0] != int.Parse(words[1]) || pointed.position[1] != int.Parse(words[2])) continue;
-                if (words[0] == "over") pointed.OnPointerEnter(new PointerEventData());
-                else pointed.OnPointerDown(new PointerEventData());
-                if (words[0] == "down") Input.down.Add(KeyCode.Mouse0);
+                if (!Shown(child) || pointed.position[0] != row || pointed.position[1] != column) continue;
+                if (words[0] == "over")
+                {
+                    pointed.OnPointerEnter(new PointerEventData());
+                }
+                else
+                {
+                    pointed.OnPointerDown(new PointerEventData());
+                    Input.down.Add(KeyCode.Mouse0);
+                }
                 return true;
             }
             return false;
