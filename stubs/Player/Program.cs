@@ -106,7 +106,8 @@ bool Gesture(string[] words)
         case "color":
             var palette = side.transform.Find(words[1])?.GetComponent<ColorSelectController>();
             if (palette == null || !Shown(palette.transform)) return false;
-            for (var click = 1; click <= (words.Length > 2 ? int.Parse(words[2]) : 1); click++)
+            var clicks = words.Length > 2 ? int.Parse(words[2]) : 1;
+            for (var click = 1; click <= clicks; click++)
             {
                 if (palette.GetComponent<Button>().interactable) palette.ChangeColor();
                 palette.OnPointerClick(new PointerEventData { clickCount = click });
