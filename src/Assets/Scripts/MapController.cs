@@ -124,19 +124,19 @@ public class MapController : MonoBehaviour
         }
         else
         {
-            var stream1 = new System.IO.StreamReader(Application.dataPath + "/Data/mapBlock.txt");
-            var data = stream1.ReadToEnd().Split(',');
-            stream1.Close();
+            var stream = new System.IO.StreamReader(Application.dataPath + "/Data/mapBlock.txt");
+            var data = stream.ReadToEnd().Split(',');
+            stream.Close();
 
-            var stream2 = new System.IO.StreamReader(Application.dataPath + "/Data/blockColor.txt");
-            var data1 = stream2.ReadToEnd().Split(',');
-            stream2.Close();
+            var colorStream = new System.IO.StreamReader(Application.dataPath + "/Data/blockColor.txt");
+            var colorData = colorStream.ReadToEnd().Split(',');
+            colorStream.Close();
 
             for (var i = 0; i < data.Length - 1; i++)
             {
                 mapBlock.Add(data[i]);
 
-                var color = data1[i].Split(' ');
+                var color = colorData[i].Split(' ');
                 blockColor.Add(new Color((float)System.Convert.ToDouble(color[0]), (float)System.Convert.ToDouble(color[1]), (float)System.Convert.ToDouble(color[2])));
             }
         }
@@ -145,21 +145,21 @@ public class MapController : MonoBehaviour
     public static void SaveColor()
     {
         var data = "";
-        var data1 = "";
+        var colorData = "";
 
         for (var i = 0; i < mapBlock.Count; i++)
         {
             data += mapBlock[i] + ",";
-            data1 += string.Format("{0} {1} {2},", blockColor[i].r, blockColor[i].g, blockColor[i].b);
+            colorData += string.Format("{0} {1} {2},", blockColor[i].r, blockColor[i].g, blockColor[i].b);
         }
 
         var stream = new System.IO.StreamWriter(Application.dataPath + "/Data/mapBlock.txt");
         stream.Write(data);
         stream.Close();
 
-        var stream1 = new System.IO.StreamWriter(Application.dataPath + "/Data/blockColor.txt");
-        stream1.Write(data1);
-        stream1.Close();
+        var colorStream = new System.IO.StreamWriter(Application.dataPath + "/Data/blockColor.txt");
+        colorStream.Write(colorData);
+        colorStream.Close();
     }
 
     public static void LoadMap(RawImage prefab, Transform transform, string mapName)
