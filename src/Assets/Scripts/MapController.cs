@@ -124,7 +124,7 @@ public class MapController : MonoBehaviour
         }
         else
         {
-            var stream = new System.IO.StreamReader(Application.dataPath + "/Data/mapBlock.txt");
+            var stream = new System.IO.StreamReader(path);
             var data = stream.ReadToEnd().Split(',');
             stream.Close();
 
